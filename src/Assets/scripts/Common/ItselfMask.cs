@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ItselfMask: MonoBehaviour {
+	/*******************************************************************/
+	void Start () {
+		DontDestroyOnLoad(this as Object);
+	}
+	
+	void Update () {
+		
+	}
+	/*******************************************************************/
+
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ItselfKeyMonitor : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		DontDestroyOnLoad (this);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (!LockScreen.getInstance().isLocking ()) {
+			if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.A))
+			{
+				keyMonitor.getInstance ().receiverKeyCode (KeyCode.Escape);
+			}		
+		}
+	}
+}
