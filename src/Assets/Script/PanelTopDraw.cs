@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Vectrosity;
-using tk2dRuntime.TileMap;
 
 public class PanelTopDraw : MonoBehaviour {
 

@@ -173,7 +173,7 @@ public class MoveCircle : MonoBehaviour {
 
 		if (name.Equals ("gear24")) {
 			chiNum = 24;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.09f;
 			else 
 			{
@@ -183,7 +183,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		if (name.Equals ("gear30")) {
 			chiNum = 30;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.19f;
 			else 
 			{
@@ -193,7 +193,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear32")) {
 			chiNum = 32;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.23f;
 			else 
 			{
@@ -203,7 +203,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear36")) {
 			chiNum = 36;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.31f;
 			else 
 			{
@@ -213,7 +213,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear40")) {
 			chiNum = 40;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.40f;
 			else 
 			{
@@ -223,7 +223,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear45")) {
 			chiNum = 45;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.48f;
 			else 
 			{
@@ -233,7 +233,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear48")) {
 			chiNum = 48;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.54f;
 			else 
 			{
@@ -243,7 +243,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear50")) {
 			chiNum = 50;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.57f;
 			else 
 			{
@@ -254,7 +254,7 @@ public class MoveCircle : MonoBehaviour {
 		else if(name.Equals("gear52"))
 		{
 			chiNum = 52;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.62f;
 			else 
 			{
@@ -264,7 +264,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear56")) {
 			chiNum = 56;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.7f;
 			else 
 			{
@@ -274,7 +274,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear60")) {
 			chiNum = 60;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.78f;
 			else 
 			{
@@ -284,7 +284,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear63")) {
 			chiNum = 63;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.83f;
 			else 
 			{
@@ -294,7 +294,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear64")) {
 			chiNum = 64;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 0.85f;
 			else 
 			{
@@ -304,7 +304,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear72")) {
 			chiNum = 72;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 1.0f;
 			else 
 			{
@@ -314,7 +314,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear75")) {
 			chiNum = 75;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 1.06f;
 			else 
 			{
@@ -324,7 +324,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear80")) {
 			chiNum = 80;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 1.17f;
 			else 
 			{
@@ -334,7 +334,7 @@ public class MoveCircle : MonoBehaviour {
 		}
 		else if (name.Equals ("gear84")) {
 			chiNum = 84;
-			if(Exchange.CT == Exchange.ChartType.POLAR)
+			if(Exchange.CT == CircleTpye.Ring)
 				r = 0.5f + 1.24f;
 			else 
 			{

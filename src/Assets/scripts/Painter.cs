@@ -200,7 +200,7 @@ public class Painter : MonoBehaviour
 					degM+=360;
 				}
 				deg=(float)degM;
-				if(Exchange.CT==Exchange.circleType.Inner){
+				if(Exchange.CT==CircleTpye.Ring){
 					float x = (ROut - rIn) * Mathf.Cos (deg * Mathf.Deg2Rad);
 					float y = (ROut - rIn) * Mathf.Sin (deg * Mathf.Deg2Rad);
 					targetR.transform.localPosition = new Vector3 (x, y, 1);
@@ -255,7 +255,7 @@ public class Painter : MonoBehaviour
 
 	private void init(){
 		increaseDegMABS = (decimal)increaseDeg;
-		if(Exchange.CT==Exchange.circleType.Inner){
+		if(Exchange.CT==CircleTpye.Ring){
 			stepRotationRatioM=(decimal)((gearOuterNum-gearInerNum)/gearInerNum);
 			float x = (ROut - rIn);
 			float y = 0;
@@ -275,7 +275,7 @@ public class Painter : MonoBehaviour
 
 	void onMoveOut(){
 		increaseDegMABS = (decimal)increaseDeg;
-		if(Exchange.CT==Exchange.circleType.Inner){
+		if(Exchange.CT==CircleTpye.Ring){
 			stepRotationRatioM=(decimal)((gearOuterNum-gearInerNum)/gearInerNum);
 			float xF = (ROut - rIn);
 			float yF = 0;

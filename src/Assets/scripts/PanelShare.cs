@@ -3,7 +3,6 @@ using System.Collections;
 using DG.Tweening;
 using System;
 using System.IO;
-using UnityEngine.UI;
 
 public class PanelShare : MonoBehaviour {
 
