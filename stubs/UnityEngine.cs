@@ -642,6 +642,9 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Object o in toDestroy.ToArray()) {
+				disable(o);
+			}
+			foreach (Object o in toDestroy.ToArray()) {
 				destroy(o);
 			}
 			toDestroy.Clear();
@@ -737,6 +740,22 @@ namespace UnityEngine {
 			}
 		}
 
+		// All that is destroyed at the end of a frame is disabled first, then destroyed.
+		static void disable(Object o) {
+			GameObject go = o as GameObject;
+			if (o.destroyed) {
+				return;
+			}
+			if (go == null) {
+				MonoBehaviour b = o as MonoBehaviour;
+				if (b != null && b.awoken && b.enabled && b.gameObject.activeInHierarchy) {
+					call(b, "OnDisable");
+				}
+			} else if (go.activeInHierarchy) {
+				each(go, b => { if (b.awoken && b.enabled) call(b, "OnDisable"); });
+			}
+		}
+
 		static void destroy(Object o) {
 			if (o.destroyed) {
 				return;
@@ -744,15 +763,10 @@ namespace UnityEngine {
 			GameObject go = o as GameObject;
 			if (go == null) {
 				Component c = (Component)o;
-				if (c is MonoBehaviour && ((MonoBehaviour)c).awoken && ((MonoBehaviour)c).enabled && c.gameObject.activeInHierarchy) {
-					call((MonoBehaviour)c, "OnDisable");
-				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
+				behaviours.Remove(c as MonoBehaviour);
 				return;
-			}
-			if (go.activeInHierarchy) {
-				each(go, b => { if (b.awoken && b.enabled) call(b, "OnDisable"); });
 			}
 			if (go.transform.parent != null) {
 				go.transform.parent.children.Remove(go.transform);
