@@ -43,9 +43,7 @@ namespace UnityEngine {
 		public override string ToString() { return "(" + x.ToString("0.0000") + ", " + y.ToString("0.0000") + ", " + z.ToString("0.0000") + ")"; }
 	}
 
-	public struct Vector4 {
-		public float x, y, z, w;
-	}
+	public struct Vector4 {}
 
 	public struct Color {
 		public float r, g, b, a;
@@ -186,7 +184,6 @@ namespace UnityEngine {
 		}
 
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
