@@ -15,7 +15,11 @@ namespace UnityEngine {
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
+		// The angle between two directions, in degrees: 0 when either has no length.
+		public static float Angle(Vector2 a, Vector2 b) {
+			float m = a.magnitude * b.magnitude;
+			return m == 0 ? 0 : (float)(Math.Acos(Math.Clamp((a.x * b.x + a.y * b.y) / m, -1f, 1f)) * 180 / Math.PI);
+		}
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -77,7 +81,6 @@ namespace UnityEngine {
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
@@ -755,8 +758,11 @@ namespace UnityEngine {
 			}
 			GameObject go = o as GameObject;
 			if (go == null) {
-				Component c = (Component)o;
-				c.destroyed = true;
+				o.destroyed = true;
+				Component c = o as Component;
+				if (c == null) {
+					return;
+				}
 				c.gameObject.components.Remove(c);
 				behaviours.Remove(c as MonoBehaviour);
 				return;

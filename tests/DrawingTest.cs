@@ -109,6 +109,14 @@ public class DrawingTest {
 	}
 
 	[Fact]
+	public void aZoomedDragThatFirstMovesStraightOutStillTurnsTheGear() {
+		// moves along one line from the centre: the angle between them is 0, not NaN
+		string[] s = run("down 441 440", "up", "wait 0.5", "down 391 511", "move 398 518", "move 405 525", "move 414 534",
+			arc(133, 47, 65, 2), "up", "show");
+		Assert.Contains(gear + "pos=(0.0000, -0.4000, 2.0000) local=(1.2100, 0.0000, 1.0000) rot=18.00", s[1]);
+	}
+
+	[Fact]
 	public void theTopGearsTurnWhileTheGearIsDraggedAndRiseWhileItIsZoomed() {
 		string[] s = run("down 441 440", arc(121, 3, 60), "show", "up", "show", "down inerCircleGO", "up", "wait 0.5", "show",
 			"down 600 600", "up", "wait 0.5", "show");

@@ -172,7 +172,7 @@ public class PanelDown : MonoBehaviour
     {
         if (!isPause)
         {
-            DOTween.Kill(bgColor, true);
+            bgColorSE.transform.DOKill(true);
             beforeV2 = Input.mousePosition;
             isPressBgColor = true;
         }        

@@ -165,7 +165,7 @@ public class PanelTopDraw : MonoBehaviour {
 					}
 					else if(direction.x>0&&direction.y<0)
 					{
-						outerRotation(direction.magnitude,Time.deltaTime);
+						outerRotation(-direction.magnitude,Time.deltaTime);
 					}
 				}
 				else

@@ -142,7 +142,7 @@ public class Painter : MonoBehaviour
 				Vector2 vec2Move = vInput - vInputLast;
 				Vector2 vec1 = vInput - new Vector2 (this.transform.position.x, this.transform.position.y);
 				Vector2 vec2 = vInputLast - new Vector2 (this.transform.position.x, this.transform.position.y);
-				float aRad = Mathf.Acos (Vector2.Dot (vec1, vec2) / (vec1.magnitude * vec2.magnitude));
+				float aRad = Vector2.Angle (vec1, vec2) * Mathf.Deg2Rad;
 				Vector2 vec3 = new Vector2 (targetR.transform.localPosition.x, targetR.transform.localPosition.y);
 				vInputLast = vInput;
 				float varCount = (0.0f - vec2Move.x) * (vec3.y - vec2Move.y) - (0.0f - vec2Move.y) * (vec3.x - vec2Move.x);
@@ -156,7 +156,7 @@ public class Painter : MonoBehaviour
 				if (Input.acceleration.x != 0 || Input.acceleration.y != 0) {
 					Vector2 vInput = new Vector2 (Input.acceleration.x * 5, Input.acceleration.y * 5);
 					Vector2 vec2 = new Vector2 (targetR.transform.position.x, targetR.transform.position.y);
-					float aRad = Mathf.Acos (Vector2.Dot (vInput, vec2) / (vInput.magnitude * vec2.magnitude));
+					float aRad = Vector2.Angle (vInput, vec2) * Mathf.Deg2Rad;
 					float varCount = (0.0f - vInput.x) * (vec2.y - vInput.y) - (0.0f - vInput.y) * (vec2.x - vInput.x);
 					if (varCount > 0) {
 						runStep (aRad/10);

@@ -158,6 +158,7 @@ public class PanelShare : MonoBehaviour {
 		string strTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 		
 		byte[] bytes = screenShot.EncodeToPNG();
+		Destroy (screenShot);
 
 		string filename =dir + "/" + strTime+".png";
 		string filenameSend = filename;
