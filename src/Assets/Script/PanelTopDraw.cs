@@ -617,7 +617,7 @@ public class PanelTopDraw : MonoBehaviour {
 		if(isSendIner)
 		{
 			isSendIner = false;
-			int currRot = getInerR();
+			int newInerR = getInerR();
 			string currOuterRS = outerCircleGO.GetComponent<tk2dSprite>().CurrentSprite.name;
 			int currOuterR = int.Parse(currOuterRS.Substring(4,currOuterRS.Length-4));
 			for(int i=1;i<=inerR.Length;i++)
@@ -627,11 +627,11 @@ public class PanelTopDraw : MonoBehaviour {
 			inerR[inerNum-1].SetActive(true);
 			Exchange.isChangeGear = true;
 			Messenger.Broadcast<bool> ("pause", true);	
-			if((int)Exchange.CT == 0)
+			if(Exchange.CT == CircleTpye.Ring)
 			{
 				outerCircleGO.SendMessage("changeR",-1);
 			}
-			else if(currRot>=72)
+			else if(newInerR>=72)
 			{
 				outerCircleGO.SendMessage("changeR",105);
 				if(outerNum!=18)
@@ -650,7 +650,7 @@ public class PanelTopDraw : MonoBehaviour {
 				}
 				
 			}
-			else if(currRot == 64)
+			else if(newInerR == 64)
 			{
 				outerCircleGO.SendMessage("changeR",24);
 				if(outerNum!=1)
@@ -669,7 +669,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleS.transform.DORotate(new Vector3(0,0,0),0.3f);
 				}
 			}
-			else if(currRot==60)
+			else if(newInerR==60)
 			{
 				if(currOuterR>36)
 				{
@@ -693,7 +693,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot==56)
+			else if(newInerR==56)
 			{
 				if(currOuterR>40)
 				{
@@ -717,7 +717,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage ("changeR", -1);
 				}
 			}
-			else if(currRot==52)
+			else if(newInerR==52)
 			{
 				if(currOuterR>45)
 				{
@@ -743,7 +743,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage ("changeR", -1);
 				}
 			}
-			else if(currRot==50)
+			else if(newInerR==50)
 			{
 				if(currOuterR>52)
 				{
@@ -767,7 +767,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot==48)
+			else if(newInerR==48)
 			{
 				if(currOuterR>56)
 				{
@@ -790,7 +790,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot==45)
+			else if(newInerR==45)
 			{
 				if(currOuterR>64)
 				{
@@ -813,7 +813,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot==40)
+			else if(newInerR==40)
 			{
 				if(currOuterR>72)
 				{
@@ -836,7 +836,7 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot==36)
+			else if(newInerR==36)
 			{
 				if(currOuterR>75)
 				{
@@ -859,12 +859,12 @@ public class PanelTopDraw : MonoBehaviour {
 					outerCircleGO.SendMessage("changeR",-1);
 				}
 			}
-			else if(currRot<=32)
+			else if(newInerR<=32)
 			{
 				outerCircleGO.SendMessage("changeR",-1);
 			}
 
-			inerCircleGO.SendMessage ("changeR",currRot);
+			inerCircleGO.SendMessage ("changeR",newInerR);
 		}
 	}
 	
@@ -875,7 +875,7 @@ public class PanelTopDraw : MonoBehaviour {
 		{
 			
 			isSendOuter = false;
-			int currRot = getOuterR();
+			int newOuterR = getOuterR();
 			string currInerRS = inerCircleGO.GetComponent<tk2dSprite>().CurrentSprite.name;
 			int currInerR = int.Parse(currInerRS.Substring(4,currInerRS.Length-4));
 			for(int i=1;i<=outerR.Length;i++)
@@ -886,13 +886,13 @@ public class PanelTopDraw : MonoBehaviour {
 			
 			Exchange.isChangeGear = true;
 			Messenger.Broadcast<bool> ("pause", true);
-			outerCircleGO.SendMessage ("changeR", currRot);
+			outerCircleGO.SendMessage ("changeR", newOuterR);
 			
-			if(currRot>=96)
+			if(newOuterR>=96)
 			{
 				inerCircleGO.SendMessage ("changeR", currInerR);
 			}
-			else if(currRot == 84)
+			else if(newOuterR == 84)
 			{
 				if(currInerR>=36)
 				{
@@ -915,7 +915,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 80)
+			else if(newOuterR == 80)
 			{
 				if(currInerR>=40)
 				{
@@ -938,7 +938,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 75)
+			else if(newOuterR == 75)
 			{
 				if(currInerR>=40)
 				{
@@ -961,7 +961,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 72)
+			else if(newOuterR == 72)
 			{
 				if(currInerR>=45)
 				{
@@ -984,7 +984,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 64)
+			else if(newOuterR == 64)
 			{
 				if(currInerR>=45)
 				{
@@ -1007,7 +1007,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 60)
+			else if(newOuterR == 60)
 			{
 				if(currInerR>=48)
 				{
@@ -1030,7 +1030,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 56)
+			else if(newOuterR == 56)
 			{
 				if(currInerR>=50)
 				{
@@ -1053,7 +1053,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 52)
+			else if(newOuterR == 52)
 			{
 				if(currInerR>=52)
 				{
@@ -1076,7 +1076,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 50)
+			else if(newOuterR == 50)
 			{
 				if(currInerR>=56)
 				{
@@ -1099,7 +1099,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 48)
+			else if(newOuterR == 48)
 			{
 				if(currInerR>=56)
 				{
@@ -1122,7 +1122,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 45)
+			else if(newOuterR == 45)
 			{
 				if(currInerR>=56)
 				{
@@ -1145,7 +1145,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 40)
+			else if(newOuterR == 40)
 			{
 				if(currInerR>=60)
 				{
@@ -1168,7 +1168,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 36)
+			else if(newOuterR == 36)
 			{
 				if(currInerR>=64)
 				{
@@ -1191,7 +1191,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 32)
+			else if(newOuterR == 32)
 			{
 				if(currInerR>=64)
 				{
@@ -1214,7 +1214,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 30)
+			else if(newOuterR == 30)
 			{
 				if(currInerR>=64)
 				{
@@ -1237,7 +1237,7 @@ public class PanelTopDraw : MonoBehaviour {
 					inerCircleGO.SendMessage ("changeR", currInerR);
 				}
 			}
-			else if(currRot == 24)
+			else if(newOuterR == 24)
 			{
 				if(currInerR>=72)
 				{
