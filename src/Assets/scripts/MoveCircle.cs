@@ -88,16 +88,16 @@ public class MoveCircle : MonoBehaviour {
 					Vector2 o1 = beforeV2 - new Vector2(transform.position.x, transform.position.y);
 					Vector2 o2 = currentV2 - new Vector2(transform.position.x, transform.position.y);
 					// 通过余弦定理求cos(弧度值inner_角)
-					float cos = Vector2.Angle(o1,o2) * Mathf.Deg2Rad;
+					float aRad = Vector2.Angle(o1,o2) * Mathf.Deg2Rad;
 					Vector2 vO = new Vector2(transform.position.x, transform.position.y);
-					float i = (beforeV2.x - vO.x)*(currentV2.y - vO.y)-(beforeV2.y - vO.y)*(currentV2.x - vO.x);
-					if (i > 0) {
-						rad += cos;
-						runStep (cos);
+					float cross = (beforeV2.x - vO.x)*(currentV2.y - vO.y)-(beforeV2.y - vO.y)*(currentV2.x - vO.x);
+					if (cross > 0) {
+						rad += aRad;
+						runStep (aRad);
 
 					} else {
-						rad -= cos;
-						runStep (-cos);				
+						rad -= aRad;
+						runStep (-aRad);				
 					}
 				}
 				beforeV2 = currentV2;

@@ -145,8 +145,8 @@ public class Painter : MonoBehaviour
 				float aRad = Vector2.Angle (vec1, vec2) * Mathf.Deg2Rad;
 				Vector2 vec3 = new Vector2 (targetR.transform.localPosition.x, targetR.transform.localPosition.y);
 				vInputLast = vInput;
-				float varCount = (0.0f - vec2Move.x) * (vec3.y - vec2Move.y) - (0.0f - vec2Move.y) * (vec3.x - vec2Move.x);
-				if (varCount > 0) {
+				float cross = (0.0f - vec2Move.x) * (vec3.y - vec2Move.y) - (0.0f - vec2Move.y) * (vec3.x - vec2Move.x);
+				if (cross > 0) {
 					runStep (aRad);
 				} else {
 					runStep (-aRad);
@@ -157,8 +157,8 @@ public class Painter : MonoBehaviour
 					Vector2 vInput = new Vector2 (Input.acceleration.x * 5, Input.acceleration.y * 5);
 					Vector2 vec2 = new Vector2 (targetR.transform.position.x, targetR.transform.position.y);
 					float aRad = Vector2.Angle (vInput, vec2) * Mathf.Deg2Rad;
-					float varCount = (0.0f - vInput.x) * (vec2.y - vInput.y) - (0.0f - vInput.y) * (vec2.x - vInput.x);
-					if (varCount > 0) {
+					float cross = (0.0f - vInput.x) * (vec2.y - vInput.y) - (0.0f - vInput.y) * (vec2.x - vInput.x);
+					if (cross > 0) {
 						runStep (aRad/10);
 					} else {
 						runStep (-aRad/10);
