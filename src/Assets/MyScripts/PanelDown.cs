@@ -553,19 +553,13 @@ public class PanelDown : MonoBehaviour
     private void onCompletePenColor()
     {
         isSendPenColor=false;
-        Color c = Color.black;
-        c = getPenColor();
-
-        Messenger.Broadcast<Color>("changePenColor", c);
+        Messenger.Broadcast<Color>("changePenColor", getPenColor());
     }
 
     private void onCompleteBgColor()
     {
         isSendBgColor=false;
-        Color c = Color.black;
-        c = getBgColor();
-
-        Messenger.Broadcast<Color>("changeBgColor", c);
+        Messenger.Broadcast<Color>("changeBgColor", getBgColor());
     }
 
     //调节笔擦大小

@@ -531,8 +531,7 @@ public class MoveCircle : MonoBehaviour {
 			});
 		} else {
 			transform.DOLocalMoveX (6.4f,0.2f).OnComplete (delegate {
-				string tem = "gear" + n.ToString ();
-				GetComponent<tk2dSprite>().SetSprite (tem);
+				GetComponent<tk2dSprite>().SetSprite ("gear" + n);
 				GetComponent<tk2dSprite>().refleshMeshCollider ();
 				init ();
 			});

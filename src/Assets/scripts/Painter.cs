@@ -182,8 +182,7 @@ public class Painter : MonoBehaviour
 		}
 		int step=Mathf.Abs((int)(Rad*Mathf.Rad2Deg/increaseDeg));
 		if(step>=1){
-			int pathBeginIndex = 0;
-			pathBeginIndex = pathIndex - 2;
+			int pathBeginIndex = pathIndex - 2;
 			Messenger.Broadcast("gearMove",true,Rad);
 			for(int i=1;i<=step;i++){
 				if(Rad>0){

@@ -137,9 +137,9 @@ public class PanelShare : MonoBehaviour {
 	}
 
 	void needDir(){
-		GameObject.FindGameObjectWithTag("Pic1").gameObject.GetComponent<MeshRenderer> ().enabled = true;
-		GameObject.FindGameObjectWithTag("Pic2").gameObject.GetComponent<MeshRenderer> ().enabled = true;
-		GameObject.FindGameObjectWithTag("Android").gameObject.SendMessage("UTAGetDir",this.gameObject);
+		GameObject.FindGameObjectWithTag("Pic1").GetComponent<MeshRenderer> ().enabled = true;
+		GameObject.FindGameObjectWithTag("Pic2").GetComponent<MeshRenderer> ().enabled = true;
+		GameObject.FindGameObjectWithTag("Android").SendMessage("UTAGetDir",this.gameObject);
 	}
 
 	void screenShot(int n,string dir){
@@ -161,7 +161,6 @@ public class PanelShare : MonoBehaviour {
 		Destroy (screenShot);
 
 		string filename =dir + "/" + strTime+".png";
-		string filenameSend = filename;
 
 		Debug.Log (filename);
 		
@@ -175,10 +174,10 @@ public class PanelShare : MonoBehaviour {
 		LockScreen.getInstance().unlockAll();
 
 		if (type==0) {
-			GameObject.FindGameObjectWithTag("Android").SendMessage("UTAshowToast","截图保存在："+filenameSend);
+			GameObject.FindGameObjectWithTag("Android").SendMessage("UTAshowToast","截图保存在："+filename);
 			onDestroyDone(); 
 		} else {
-			GameObject.FindGameObjectWithTag("Android").GetComponent<AndroidUnityInteraction>().UTAopenSharePoint(type+",AndroidAndUnity," + filenameSend);
+			GameObject.FindGameObjectWithTag("Android").GetComponent<AndroidUnityInteraction>().UTAopenSharePoint(type+",AndroidAndUnity," + filename);
 			onDestroyDone(); 
 		}
 	}
@@ -210,7 +209,7 @@ public class PanelShare : MonoBehaviour {
 			LockScreen.getInstance().unlockAll();
 			PanelMask.getInstance().unMaskAll();
 
-			keyMonitor.getInstance ().CurrentReceiver = GameObject.FindGameObjectWithTag ("iner").gameObject;
+			keyMonitor.getInstance ().CurrentReceiver = GameObject.FindGameObjectWithTag ("iner");
 
 			GameObject.FindGameObjectWithTag ("Pic1").GetComponent<MeshRenderer> ().enabled = false;
 			GameObject.FindGameObjectWithTag ("Pic2").GetComponent<MeshRenderer> ().enabled = false;
@@ -227,7 +226,7 @@ public class PanelShare : MonoBehaviour {
 		LockScreen.getInstance().unlockAll();
 		PanelMask.getInstance().unMaskAll();
 		
-		keyMonitor.getInstance ().CurrentReceiver = GameObject.FindGameObjectWithTag ("iner").gameObject;
+		keyMonitor.getInstance ().CurrentReceiver = GameObject.FindGameObjectWithTag ("iner");
 
 		Destroy (this.gameObject);
 

@@ -28,8 +28,8 @@ public class UIadaptation{
 		float targetW=640;
 		float targetH=960;
 		
-		float targetRatio = targetW * (float)Screen.height;
-		float ratio= targetH * (float)Screen.width;
+		float targetRatio = targetW * Screen.height;
+		float ratio= targetH * Screen.width;
 		float scaleX,scaleY;
 		if(ratio>=targetRatio){
 			scaleX=1;
@@ -45,17 +45,12 @@ public class UIadaptation{
 		float targetW=640;
 		float targetH=960;
 		
-		float targetRatio = targetW * (float)Screen.height;
-		float ratio= targetH * (float)Screen.width;
-		float scaleX,scaleY;
+		float targetRatio = targetW * Screen.height;
+		float ratio= targetH * Screen.width;
 		if(ratio>=targetRatio){
-			scaleX=1;
-			scaleY=targetRatio/ratio;
-			return scaleY;
+			return targetRatio/ratio;
 		}else{
-			scaleY=1;
-			scaleX=ratio/targetRatio;
-			return scaleX;
+			return ratio/targetRatio;
 		}
 	}
 	
@@ -64,10 +59,8 @@ public class UIadaptation{
 	public static Vector2 getDotXY(){
 		float W=640;
 		float H=960;
-		float ratio=0;
-		float targetRatio=0;
-		ratio=(float)Screen.height/(float)Screen.width;
-		targetRatio=H/W;
+		float ratio=(float)Screen.height/Screen.width;
+		float targetRatio=H/W;
 		float scaleX,scaleY;
 		if(ratio>=targetRatio){
 			scaleY=1;
@@ -91,10 +84,8 @@ public class UIadaptation{
 	public static Vector2 getDotScale(){
 		float W=640;
 		float H=960;
-		float ratio=0;
-		float targetRatio=0;
-		ratio=(float)Screen.height/(float)Screen.width;
-		targetRatio=H/W;
+		float ratio=(float)Screen.height/Screen.width;
+		float targetRatio=H/W;
 		float scaleX,scaleY;
 		if(ratio>=targetRatio){
 			scaleY=1;

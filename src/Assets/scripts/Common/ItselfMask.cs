@@ -3,7 +3,7 @@ using UnityEngine;
 public class ItselfMask: MonoBehaviour {
 	/*******************************************************************/
 	void Start () {
-		DontDestroyOnLoad(this as Object);
+		DontDestroyOnLoad(this);
 	}
 	
 	void Update () {

@@ -5,7 +5,7 @@ public class PreLoad : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		UserData.getInstance();
-		DontDestroyOnLoad(this as Object);
+		DontDestroyOnLoad(this);
 	}
 	
 	// Update is called once per frame

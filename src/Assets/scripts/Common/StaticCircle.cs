@@ -101,8 +101,7 @@ public class StaticCircle: MonoBehaviour {
 			R=84;
 			r=1.64f;
 		}
-		GameObject obj=null;
-		Messenger.Broadcast<float,float,GameObject>("changeCircle",r,-1,obj);
+		Messenger.Broadcast<float,float,GameObject>("changeCircle",r,-1,null);
 		Messenger.Broadcast<float,float>("changeGearNum",-1,R);
 	}
 	
@@ -113,8 +112,7 @@ public class StaticCircle: MonoBehaviour {
 			});
 		}else{
 			this.transform.DOLocalMoveX(-6.4f,0.2f).OnComplete(()=>{
-				string str="gear"+n;
-				GetComponent<tk2dSprite>().SetSprite(str);
+				GetComponent<tk2dSprite>().SetSprite("gear"+n);
 				init();
 			});			
 		}

@@ -201,14 +201,13 @@ public class UserData  {
 		}
 		set{			
 			string str = string.Empty;
-			int[] num = value;
 			for(int i=0;i<guanQiaMaxNum;i++)
 			{
 				if(i!=guanQiaMaxNum-1)
 				{
-					str+=num[i].ToString()+"|";
+					str+=value[i].ToString()+"|";
 				}else{
-					str+=num[i].ToString();
+					str+=value[i].ToString();
 				}
 				
 			}
@@ -234,14 +233,13 @@ public class UserData  {
 		}
 		set{			
 			string str = string.Empty;
-			int[] num = value;
 			for(int i=0;i<guanQiaMaxNum;i++)
 			{
 				if(i!=guanQiaMaxNum-1)
 				{
-					str+=num[i].ToString()+"|";
+					str+=value[i].ToString()+"|";
 				}else{
-					str+=num[i].ToString();
+					str+=value[i].ToString();
 				}
 				
 			}
@@ -252,14 +250,12 @@ public class UserData  {
 		
 	public bool isOpenLevel(int lv){
 		if(lv<=guanQiaMaxNum){
-			int[] LevelScoreArray = this.LevelScoreArray;
 			if(LevelScoreArray[lv-1]>=0){
 				return true;
 			}
 			return false;
 			
 		}else{
-			int[] LevelStarArray = this.LevelStarArray;
 			if(LevelStarArray[guanQiaMaxNum-1]>=1){
 				return true;
 			}
