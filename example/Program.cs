@@ -1,5 +1,5 @@
 // The host's part, as Unity's player: loads the drawing scene, runs frames (60 a second), reads one pointer
-// command a line from standard input and prints what the screen would show (see shared/JOBS.md).
+// command a line from standard input and prints what the screen would show (see the README).
 using System;
 using System.Globalization;
 using System.Threading;

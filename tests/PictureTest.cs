@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 (picture), 10 (back key) and 13 (sound). In the collection of the in-process tests that touch UserData.
+// The picture, the back key and the sound. In the collection of the in-process tests that touch UserData.
 [Collection("engine")]
 public class PictureTest {
 	const string open = "wait 4\ndown buttonShare\nup\nwait 2";
